@@ -1,0 +1,120 @@
+using System;
+using System.Collections.Generic;
+
+namespace GraphLib
+{
+    /// <summary>
+    /// 対数目盛を表します。
+    /// </summary>
+    public class ScaleLog : Scale
+    {
+        /// <summary>
+        /// 指定した値をスケール演算した値を返します。
+        /// </summary>
+        /// <param name="value">値</param>
+        /// <returns>スケール演算した値</returns>
+        public override double getValue(double value)
+        {
+            return value;
+        }
+
+        /// <summary>
+        /// 指定した値を正規化せずにこのインスタンスの内部表現に変換した値を返します。
+        /// </summary>
+        /// <param name="value">値</param>
+        /// <returns>変換した値</returns>
+        public override double getInnerValue(double value)
+        {
+            return Math.Log10(value);
+        }
+
+        /// <summary>
+        /// 指定した値を正規化せずにこのインスタンスの内部表現から外部表現に変換した値を返します。
+        /// </summary>
+        /// <param name="value">値</param>
+        /// <returns>変換した値</returns>
+        public override double inverseInnerValue(double value)
+        {
+            return Math.Pow(10, value);
+        }
+
+        /// <summary>
+        /// min、maxが0以下に指定された際に対数が求まらなくなるのを防ぎます。
+        /// </summary>
+        /// <param name="max">最大値</param>
+        /// <param name="min">最小値</param>
+        public override void setRange(double max, double min)
+        {
+            if (min <= 0)
+                min = double.Epsilon;
+            if (max <= 0)
+                max = double.Epsilon;
+            base.setRange(max, min);
+        }
+
+        /// <summary>
+        /// 正規化に使う数値の設定を行ったときに呼び出される処理です。
+        /// </summary>
+        /// <param name="max">最大値</param>
+        /// <param name="min">最小値</param>
+        public override void onRangeChanged(double max, double min)
+        {
+            double tmp = (max - min);
+            int count = (int)tmp + 1;
+            min = Math.Pow(10, (int)min);
+            List<double> tmpStep = new List<double>();
+            for (int i = 0; i < count; i++)
+            {
+                double tmp2 = min * Math.Pow(10, i);
+                tmpStep.Add(tmp2);
+                tmpStep.Add(tmp2 * 2);
+                tmpStep.Add(tmp2 * 5);
+
+                if (i == count - 1)
+                {
+                    tmpStep.Add(tmp2 * 10);
+                }
+            }
+            if (tmpStep.Count > 20)
+            {
+                tmpStep.Clear();
+                for (int i = 0; i < count; i++)
+                {
+                    double tmp2 = min * Math.Pow(10, i);
+                    tmpStep.Add(tmp2);
+                    tmpStep.Add(tmp2 * 3);
+
+                    if (i == count - 1)
+                    {
+                        tmpStep.Add(tmp2 * 10);
+                    }
+                }
+
+                if (tmpStep.Count > 20)
+                {
+                    tmpStep.Clear();
+                    for (int i = 0; i < count; i++)
+                    {
+                        double tmp2 = min * Math.Pow(10, i);
+                        tmpStep.Add(tmp2);
+
+                        if (i == count - 1)
+                        {
+                            tmpStep.Add(tmp2 * 10);
+                        }
+                    }
+                }
+            }
+            this.points = tmpStep.ToArray();
+        }
+
+        public override double DefaultMin
+        {
+            get { return 1.0; }
+        }
+        public override double DefaultMax
+        {
+            get { return 10.0; }
+        }
+    }
+}

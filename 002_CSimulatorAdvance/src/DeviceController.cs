@@ -1,0 +1,8 @@
+namespace GraphLib
+{
+    public interface DeviceController
+    {
+        void sendCommand(string str);
+        string getResponse(string str);
+    }
+}

@@ -1,0 +1,8 @@
+namespace GraphLib
+{
+    public interface DeviceFactory
+    {
+        DeviceInterface open();
+        DeviceSetting Setting { get; set;}
+    }
+}

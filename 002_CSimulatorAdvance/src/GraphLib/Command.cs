@@ -1,0 +1,7 @@
+namespace GraphLib
+{
+    public interface Command
+    {
+        System.Collections.Hashtable execute();
+    }
+}

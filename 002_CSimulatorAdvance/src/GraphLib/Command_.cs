@@ -1,0 +1,7 @@
+namespace GraphLib
+{
+    public interface Command<T>
+    {
+        T execute();
+    }
+}

@@ -1,0 +1,9 @@
+namespace GraphLib
+{
+    public interface MeasuredDataFactory
+    {
+        ProgressiveCommandExecuter Executer { set;}
+        MeasuredData fromFile(string filename);
+        MeasuredData fromDevice(DeviceInterface device, int dataNo, string Model);
+    }
+}

@@ -1,0 +1,4 @@
+namespace GraphLib
+{
+    public delegate void ProgressEventHandler(object sender, ProgressEventArgs e);
+}
