@@ -169,27 +169,27 @@ namespace GraphLib
             //自動積分設定
             if (showSetting.AutoIntegration)
             {
-                params_today = params_today + String.Format("Auto integration: {0}  ", (data.Parameter.AutoIntegration == DataParameter.SwitchMode.ON ? "ON" : "OFF"));
+                params_today = params_today + String.Format("Auto integration: {0}  ", (data.Parameter.AutoIntegration == MeasuredDataParameter.SwitchMode.ON ? "ON" : "OFF"));
             }
 
 
             //振幅圧縮
             if (showSetting.AmplitudeCompression)
             {
-                params_today = params_today + String.Format("Amplitude compression: {0}  ", (data.Parameter.AmplitudeCompression == DataParameter.SwitchMode.ON ? "ON" : "OFF"));
+                params_today = params_today + String.Format("Amplitude compression: {0}  ", (data.Parameter.AmplitudeCompression == MeasuredDataParameter.SwitchMode.ON ? "ON" : "OFF"));
             }
 
             //スロースイープ
             if (showSetting.SlowSweep)
             {
-                params_today = params_today + String.Format("Slow sweep: {0}  ", (data.Parameter.SlowSweep == DataParameter.SwitchMode.ON ? "ON" : "OFF"));
+                params_today = params_today + String.Format("Slow sweep: {0}  ", (data.Parameter.SlowSweep == MeasuredDataParameter.SwitchMode.ON ? "ON" : "OFF"));
             }
 
 
             //電圧の傾き補正
             if (showSetting.VoltSlopCorr)
             {
-                params_today = params_today + String.Format("Voltage slope correction: {0}  ", (data.Parameter.VoltageSlopeCorrection == DataParameter.SwitchMode.ON ? "ON" : "OFF"));
+                params_today = params_today + String.Format("Voltage slope correction: {0}  ", (data.Parameter.VoltageSlopeCorrection == MeasuredDataParameter.SwitchMode.ON ? "ON" : "OFF"));
             }
 
 
@@ -210,7 +210,7 @@ namespace GraphLib
             //DCバイアスの出力ポート
             if (showSetting.BiasOutputConnector)
             {
-                params_today = params_today + String.Format("DC bias output: {0}", (data.Parameter.BiasOutputConnector == DataParameter.BiasOutputConnectorMode.OSC ? "OSC" : "REAR"));
+                params_today = params_today + String.Format("DC bias output: {0}", (data.Parameter.BiasOutputConnector == MeasuredDataParameter.BiasOutputConnectorMode.OSC ? "OSC" : "REAR"));
             }
 
             return params_today;

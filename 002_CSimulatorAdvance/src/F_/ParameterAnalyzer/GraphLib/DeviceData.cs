@@ -2,8 +2,6 @@ using System;
 using System.Collections;
 using System.IO;
 
-using LangInt;
-
 namespace GraphLib
 {
     /// <summary>

@@ -5,6 +5,22 @@ namespace GraphLib
     /// </summary>
     public class MeasuredDataParameter
     {
+        /// <summary>
+        /// ON/OFF設定値
+        /// </summary>
+        public static class SwitchMode
+        {
+            public const int ON = 1;
+        }
+
+        /// <summary>
+        /// バイアス出力コネクタ設定値
+        /// </summary>
+        public static class BiasOutputConnectorMode
+        {
+            public const int OSC = 0;
+        }
+
         public abstract class SweepResolution
         {
             public override abstract string ToString();

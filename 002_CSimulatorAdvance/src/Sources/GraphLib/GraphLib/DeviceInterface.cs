@@ -4,15 +4,6 @@ using System.IO;
 namespace GraphLib
 {
 	/// <summary>
-	/// セパレータリストEnum
-	/// </summary>
-	public enum eDelimiter
-	{
-		CR = 0 ,
-		LF = 1 ,
-		CR_LF = 2 ,
-	}
-	/// <summary>
 	/// 外付デバイスに対するインターフェース
 	/// </summary>
 	public abstract class DeviceInterface:IDisposable
