@@ -85,7 +85,7 @@ namespace Graph
             {
                 flowControl.SelectedIndex = 0;
             }
-            else if (setting.rs232Handshake == eRs232Handshake.Hardware)
+            else if (setting.rs232Handshake == eRs232Handshake.HARD)
             {
                 flowControl.SelectedIndex = 1;
             }
@@ -600,11 +600,11 @@ namespace Graph
                 eRs232Handshake flowctl = eRs232Handshake.NONE;
                 if (flowControl.SelectedIndex == 1)
                 {
-                    flowctl = eRs232Handshake.Hardware;
+                    flowctl = eRs232Handshake.HARD;
                 }
                 else if (flowControl.SelectedIndex == 2)
                 {
-                    flowctl = eRs232Handshake.XonXoff;
+                    flowctl = eRs232Handshake.SOFT;
                 }
                 eRs232BaudRate baud = eRs232BaudRate.B4800;
                 if (baudRate.SelectedIndex == 1)
