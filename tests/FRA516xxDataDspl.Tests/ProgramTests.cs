@@ -117,6 +117,25 @@ namespace FRA516xxDataDspl.Tests
             Assert.Equal(setting.Width, second.GraphSetting.Width);
         }
 
+        static void pump(Func<bool> done)
+        {
+            for (int i = 0; i < 50 && !done(); i++)
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(10);
+            }
+        }
+
+        static Control graphPanel(Control control)
+        {
+            if (control is DoubleBufferedPanel.DoubleBufferedPanel)
+                return control;
+            foreach (Control child in control.Controls)
+                if (graphPanel(child) != null)
+                    return graphPanel(child);
+            return null;
+        }
+
         [Fact]
         public void DataCursorFollowsArrowKeysAndTabSelectsTheNextTrace()
         {
@@ -131,8 +150,13 @@ namespace FRA516xxDataDspl.Tests
                 Message left = Message.Create(graph.Handle, 0x0100, (IntPtr)Keys.Left, IntPtr.Zero);
                 Message tab = Message.Create(graph.Handle, 0x0100, (IntPtr)Keys.Tab, IntPtr.Zero);
 
+                bool painted = false;
+                pump(() => false);
+                graphPanel(graph).Paint += delegate { painted = true; };
                 Assert.True(graph.PreProcessMessage(ref right));
                 Assert.Equal(1, ((DataCursor)graph.GetCurrentCursor()).Index);
+                pump(() => painted);
+                Assert.True(painted);
                 graph.PreProcessMessage(ref left);
                 graph.PreProcessMessage(ref left);
                 Assert.Equal(4, ((DataCursor)graph.GetCurrentCursor()).Index);

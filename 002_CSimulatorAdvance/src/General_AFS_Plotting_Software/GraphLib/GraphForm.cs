@@ -41,6 +41,7 @@ namespace GraphLib
             panel.MouseMove += new System.Windows.Forms.MouseEventHandler(panel_MouseMove);
             panel.MouseDown += new System.Windows.Forms.MouseEventHandler(Panel_MouseDown);
             panel.MouseUp += new System.Windows.Forms.MouseEventHandler(Panel_MouseUp);
+            this.Invalidated += new System.Windows.Forms.InvalidateEventHandler(GraphForm_Invalidated);
             panel.Size = outerPanel.Size;
 
             hairLineCursor = new HairLineCursor();
@@ -191,6 +192,15 @@ namespace GraphLib
             {
                 Console.WriteLine(ex.StackTrace);
             }
+        }
+
+        /// <summary>
+        /// フォームと共にグラフのパネルも再描画する。
+        /// Invalidate(true)が孫のコントロールまで再描画しない環境（Mono）のため。
+        /// </summary>
+        private void GraphForm_Invalidated(object sender, InvalidateEventArgs e)
+        {
+            panel.Invalidate();
         }
 
         void Panel_MouseUp(object sender, MouseEventArgs e)

@@ -472,8 +472,8 @@ namespace GraphLib
 					GraphForm graphForm = new GraphForm( data, graphSetting, axisSet, this.cursorMode );
 					if( graphForm.ActiveData != null ){
 						graphForm.MdiParent = this;
-						graphForm.WindowState = FormWindowState.Maximized;
 						graphForm.Show();
+						graphForm.WindowState = FormWindowState.Maximized;
 
 						this.checkGraph(graphForm);
 					}
