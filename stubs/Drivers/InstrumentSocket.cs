@@ -91,7 +91,6 @@ namespace Stubs
         /// </summary>
         public void clear()
         {
-            unread.Clear();
             while (socket.Available > 0)
                 receive(0);
             unread.Clear();

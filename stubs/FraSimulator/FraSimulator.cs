@@ -58,7 +58,15 @@ namespace FraSimulator
                             line.Add(buffer[i]);
                             continue;
                         }
-                        string answer = instrument.execute(Encoding.ASCII.GetString(line.ToArray()).TrimEnd('\r'));
+                        string answer;
+                        try
+                        {
+                            answer = instrument.execute(Encoding.ASCII.GetString(line.ToArray()).TrimEnd('\r'));
+                        }
+                        catch (Exception)
+                        {
+                            answer = null;      // a malformed command gets no answer
+                        }
                         line.Clear();
                         if (answer != null)
                         {

@@ -168,7 +168,7 @@ namespace FRA516xxDataDspl.Tests
         }
 
         [Fact]
-        public void PrintDrawsTheGraphWithWideLines()
+        public void PrintDrawsTheGraphOnThePage()
         {
             MeasuredData[] data = { TestData.lowPass(21) };
             using (GraphForm graph = new GraphForm(data, TestData.setting(), TestData.axes(new AxisSetFGdBP(), data), CursorMode.None))
