@@ -126,20 +126,20 @@ namespace FRA516xxDataDspl.Tests
             }
         }
 
-        static Control graphPanel(Control control)
+        static T find<T>(Control control) where T : Control
         {
-            if (control is DoubleBufferedPanel.DoubleBufferedPanel)
-                return control;
+            if (control is T)
+                return (T)control;
             foreach (Control child in control.Controls)
-                if (graphPanel(child) != null)
-                    return graphPanel(child);
+                if (find<T>(child) != null)
+                    return find<T>(child);
             return null;
         }
 
         [Fact]
         public void DataCursorFollowsArrowKeysAndTabSelectsTheNextTrace()
         {
-            MeasuredData[] data = { TestData.lowPass(5), TestData.lowPass(5) };
+            MeasuredData[] data = { TestData.lowPass(5), TestData.lowPass(9) };
             foreach (MeasuredData d in data)
                 d.TraceSetting.ShowDataCursor = true;
             using (GraphForm graph = new GraphForm(data, TestData.setting(), TestData.axes(new AxisSetFGP(), data), CursorMode.Data))
@@ -152,7 +152,7 @@ namespace FRA516xxDataDspl.Tests
 
                 bool painted = false;
                 pump(() => false);
-                graphPanel(graph).Paint += delegate { painted = true; };
+                find<DoubleBufferedPanel.DoubleBufferedPanel>(graph).Paint += delegate { painted = true; };
                 Assert.True(graph.PreProcessMessage(ref right));
                 Assert.Equal(1, ((DataCursor)graph.GetCurrentCursor()).Index);
                 pump(() => painted);
@@ -164,6 +164,8 @@ namespace FRA516xxDataDspl.Tests
                 Assert.Same(data[0], graph.ActiveData.MeasuredData);
                 graph.PreProcessMessage(ref tab);
                 Assert.Same(data[1], graph.ActiveData.MeasuredData);
+                graph.PreProcessMessage(ref right);
+                Assert.Equal("31.623Hz", find<StatusStrip>(graph).Items[0].Text);
             }
         }
 

@@ -153,7 +153,7 @@ namespace GraphLib
             {
                 if (cursorMode == CursorMode.Data)
                 {
-                    MeasuredData md = measuredData[dataCursorDragger.channel];
+                    MeasuredData md = activeData.MeasuredData;
                     MeasuredDataContent mdc = md.Content;
                     Data d = mdc[this.dataCursor.Index];
                     
