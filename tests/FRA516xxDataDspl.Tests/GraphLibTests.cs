@@ -11,39 +11,6 @@ namespace FRA516xxDataDspl.Tests
     public class GraphLibTests
     {
         [Fact]
-        public void SavedCsvHoldsFrequencyLinearGainAndPhase()
-        {
-            MeasuredData data = TestData.lowPass(5);
-            DataPlot plot = new DataPlot(data, TestData.axes(new AxisSetFGdBP(), new MeasuredData[] { data }));
-            MemoryStream stream = new MemoryStream();
-            plot.writeToStream(stream, new AxisSetFGP());
-
-            string[] lines = System.Text.Encoding.UTF8.GetString(stream.ToArray()).Trim().Split('\n');
-            Assert.Equal(6, lines.Length);
-            Assert.Equal("F,G,P", lines[0].Trim());
-            Data last = data.Content[4];
-            Assert.Equal(Utility.toStringForCSV(last.Frequency) + "," + Utility.toStringForCSV(last.Gain) + ","
-                + Utility.toStringForCSV(last.Phase), lines[5].Trim());
-        }
-
-        [Fact]
-        public void GraphFormDrawsBothTracesOfTheData()
-        {
-            MeasuredData data = TestData.lowPass(21);
-            MeasuredData[] all = new MeasuredData[] { data };
-            using (GraphForm form = new GraphForm(all, TestData.setting(), TestData.axes(new AxisSetFGdBP(), all), CursorMode.None))
-            {
-                form.Show();
-                form.Refresh();
-                using (Bitmap bitmap = form.getBitmap())
-                {
-                    Assert.True(TestData.count(bitmap, data.TraceSetting.Color1) > 50);
-                    Assert.True(TestData.count(bitmap, data.TraceSetting.Color2) > 50);
-                }
-            }
-        }
-
-        [Fact]
         public void DeviceSettingSavedIsReadAgainAndMissingFileGivesDefaults()
         {
             string path = Path.GetTempFileName();
@@ -127,7 +94,8 @@ namespace FRA516xxDataDspl.Tests
             ScaleDecibel scale = new ScaleDecibel();
             Assert.Equal(-40, scale.getValue(0.01), 9);
             scale.setRange(0, double.NegativeInfinity);
-            Assert.False(double.IsNaN(scale.normalize(-20)));
+            // the bottom of the range is 20 log10(double.Epsilon) = -6466.12 dB
+            Assert.Equal(0.996907, scale.normalize(-20), 6);
             Assert.Equal("dB", Axis.getUnit(true, null, new DataTypeGain(), scale));
         }
 

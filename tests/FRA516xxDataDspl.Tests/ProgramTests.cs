@@ -38,7 +38,8 @@ namespace FRA516xxDataDspl.Tests
             Assert.Equal(1, data.Content[0].Gain, 6);
             Assert.Equal(0.5, data.Content[1].Gain, 6);
             Assert.Equal(-45, data.Content[1].Phase, 6);
-            Assert.StartsWith("FRA51602", data.Header.ProductName);
+            Assert.Equal("FRA51602", data.Header.ProductName);
+            Assert.Equal("Ver1.00", data.Header.FormatVersion);
             Assert.StartsWith("low pass", data.Parameter.DataTitle);
             Assert.Equal("2026.12.10,09:05", data.Parameter.getDataTime());
             Assert.Equal("2Log steps/sweep", data.Parameter.Sweep.ToString());
@@ -49,15 +50,19 @@ namespace FRA516xxDataDspl.Tests
         [Fact]
         public void OpenCsvReadsWhatFileSaveWrote()
         {
-            MeasuredData data = TestData.lowPass(7);
+            // raw data whose CH2 level is 0 at 1 kHz: an infinite CH1/CH2 gain, saved as INF
+            MeasuredData data = new MeasuredDataFactory1().fromFile(TestData.writeDat(true, new double[][] {
+                new double[] { 1000, 2, -45, 0 }, new double[] { 100, 2, -5, 4 } }));
             DataPlot plot = new DataPlot(data, TestData.axes(new AxisSetFGdBP(), new MeasuredData[] { data }));
             string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".csv");
             plot.writeToStream(new FileStream(path, FileMode.Create), new AxisSetFGP());
+            Assert.Equal("F,G,P", File.ReadAllLines(path)[0]);
 
             MeasuredData read = new MeasuredDataFactory1().fromFile(path);
             Assert.False(read.Content.IsRawData);
-            Assert.Equal(7, read.Content.Count);
-            for (int i = 0; i < 7; i++)
+            Assert.Equal(2, read.Content.Count);
+            Assert.Equal(double.PositiveInfinity, read.Content[1].Gain);
+            for (int i = 0; i < 2; i++)
             {
                 Assert.Equal(data.Content[i].Frequency, read.Content[i].Frequency, 6);
                 Assert.Equal(data.Content[i].Gain, read.Content[i].Gain, 9);
@@ -91,6 +96,7 @@ namespace FRA516xxDataDspl.Tests
                 using (Bitmap bitmap = graph.getBitmap())
                 {
                     Assert.True(TestData.count(bitmap, data.TraceSetting.Color1) > 50);
+                    Assert.True(TestData.count(bitmap, data.TraceSetting.Color2) > 50);
                 }
             }
         }

@@ -83,10 +83,19 @@ namespace Graph
                 {
                     string[] items = reader.ReadStringsFromLine();
                     list.Add(new MeasuredDataContent.OperatedData(
-                        double.Parse(items[0]), double.Parse(items[1]), double.Parse(items[2])));
+                        parseCSV(items[0]), parseCSV(items[1]), parseCSV(items[2])));
                 }
             }
             return new MeasuredDataContentOperated(list.ToArray());
+        }
+
+        /// <summary>
+        /// Utility.toStringForCSV で書いた値を読み込みます（INF, -INF は無限大）。
+        /// </summary>
+        private static double parseCSV(string text)
+        {
+            return text == "INF" ? double.PositiveInfinity
+                : text == "-INF" ? double.NegativeInfinity : double.Parse(text);
         }
     }
 }

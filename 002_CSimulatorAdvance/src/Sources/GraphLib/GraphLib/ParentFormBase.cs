@@ -601,11 +601,13 @@ namespace GraphLib
 
 		private void filePrintPreviewMenu_Click(object sender, System.EventArgs e)
 		{
+			PrintController printController = this.printDocument.PrintController;
 			try{
 				this.printPreviewDialog.ShowDialog(this);
 			}catch(Exception ee){
 				Utility.showErrorMessage( ee.Message );
 			}
+			this.printDocument.PrintController = printController;
 		}
 
 		private void fileCopyToClipBoard_Click(object sender, System.EventArgs e)

@@ -25,13 +25,13 @@ namespace Graph
             int sizeOfParameter = reader.ReadLong();
 
             byte[] tmp = reader.ReadBytes(16);
-            string model = Encoding.ASCII.GetString(tmp, 0, tmp.Length);
+            string model = Encoding.ASCII.GetString(tmp, 0, tmp.Length).Split('\0')[0];
 
             tmp = reader.ReadBytes(8);
-            string lastId = Encoding.ASCII.GetString(tmp, 0, tmp.Length);
+            string lastId = Encoding.ASCII.GetString(tmp, 0, tmp.Length).Split('\0')[0];
 
             tmp = reader.ReadBytes(8);
-            string firmwareVersion = Encoding.ASCII.GetString(tmp, 0, tmp.Length);
+            string firmwareVersion = Encoding.ASCII.GetString(tmp, 0, tmp.Length).Split('\0')[0];
 
             string hardwareVersion = "*******";
 
