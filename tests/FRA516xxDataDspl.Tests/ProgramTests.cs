@@ -30,6 +30,7 @@ namespace FRA516xxDataDspl.Tests
             string path = TestData.writeDat(true, new double[][] {
                 new double[] { 1000, 2, -45, 4 }, new double[] { 100, 3, -5, 3 } });
             MeasuredData data = new MeasuredDataFactory1().fromFile(path);
+            File.Open(path, FileMode.Open, FileAccess.ReadWrite, FileShare.None).Close();   // closed once read
 
             Assert.Equal(path, data.Filename);
             Assert.True(data.Content.IsRawData);

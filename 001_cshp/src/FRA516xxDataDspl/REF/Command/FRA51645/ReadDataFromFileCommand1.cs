@@ -232,17 +232,19 @@ namespace Graph
 
         public Hashtable execute()
         {
-            MeasuredDataReader reader
-                = new MeasuredDataReader(new FileStream(filename, FileMode.Open, FileAccess.Read));
-            MeasuredDataHeader header = ReadDataHeader(reader);
-            MeasuredDataParameter parameter = ReadDataParameter(reader);
-            MeasuredDataContent content
-                = ReadDataContent(parameter.DataType == 0, parameter.DataNum, reader);
-            Hashtable tmp = new Hashtable();
-            tmp["header"] = header;
-            tmp["parameter"] = parameter;
-            tmp["content"] = content;
-            return tmp;
+            using (MeasuredDataReader reader
+                = new MeasuredDataReader(new FileStream(filename, FileMode.Open, FileAccess.Read)))
+            {
+                MeasuredDataHeader header = ReadDataHeader(reader);
+                MeasuredDataParameter parameter = ReadDataParameter(reader);
+                MeasuredDataContent content
+                    = ReadDataContent(parameter.DataType == 0, parameter.DataNum, reader);
+                Hashtable tmp = new Hashtable();
+                tmp["header"] = header;
+                tmp["parameter"] = parameter;
+                tmp["content"] = content;
+                return tmp;
+            }
         }
     }
 }
