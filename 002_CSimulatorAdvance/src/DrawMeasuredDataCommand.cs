@@ -636,7 +636,7 @@ namespace GraphLib
             //バージョン11に含まれていた０に設定可能なパラメータの文字列を表示するかどうかを取得
             GraphSetting.ShowSetting showSetting = graphSetting.getShowSetting();
 
-            if (showSetting.Date || showSetting.FileName)
+            if (activeData != null && (showSetting.Date || showSetting.FileName))
             {
                 float dateHeight = 0;
                 float fileNameHeight = 0;
@@ -654,7 +654,7 @@ namespace GraphLib
                 }
                 height += Math.Max(dateHeight, fileNameHeight);
             }
-            if (showSetting.DataTitle)
+            if (activeData != null && showSetting.DataTitle)
             {
                 string dataTitle = String.Format("Title of data : {0}", activeData.MeasuredData.Parameter.DataTitle);
                 SizeF tmp = graphics.MeasureString(dataTitle, graphSetting.DataTitleFont.Font);
@@ -666,7 +666,7 @@ namespace GraphLib
                 height = Utility.millimeterToPixel(graphics, graphSetting.Height) + titleHeight;
             }
 
-            if (graphSetting.OtherFont != null)
+            if (activeData != null && graphSetting.OtherFont != null)
             {
 
                 

@@ -188,6 +188,10 @@ namespace FRA516xxDataDspl.Tests
                 RectangleF area = graph.draw(g, null, true);
                 Assert.True(area.Width > 100 && area.Height > 100);
                 Assert.True(TestData.count(page, data[0].TraceSetting.Color1) > 50);
+
+                // no active data, as when none of the data can be plotted on the axes chosen
+                graph.ActiveData = null;
+                Assert.True(graph.draw(g, null, true).Width > 100);
             }
         }
 

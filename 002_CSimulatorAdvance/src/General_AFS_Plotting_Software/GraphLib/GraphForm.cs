@@ -280,7 +280,7 @@ namespace GraphLib
             float height = Utility.millimeterToPixel(g, this.graphSetting.Height);
 
             GraphSetting.ShowSetting s = this.graphSetting.getShowSetting();
-            if (s.Date || s.FileName)
+            if (activeData != null && (s.Date || s.FileName))
             {
                 float dateHeight = 0;
                 float fileHeight = 0;
@@ -302,7 +302,7 @@ namespace GraphLib
                 height += Math.Max(dateHeight, fileHeight);
             }
 
-            if (s.DataTitle)
+            if (activeData != null && s.DataTitle)
             {
                 string title = "Title of data : " + activeData.MeasuredData.Parameter.DataTitle;
                 SizeF sz5 = g.MeasureString(title, graphSetting.DataTitleFont.Font);
@@ -318,7 +318,7 @@ namespace GraphLib
             }
 
             // Other params and another productVersion
-            if (graphSetting.OtherFont != null)
+            if (activeData != null && graphSetting.OtherFont != null)
             {
                 string otherParamsStr = DrawMeasuredDataCommand.ConstructOtherParamsString(s, activeData.MeasuredData);
                 StringFormat format = new StringFormat();
