@@ -31,7 +31,7 @@ namespace Graph
         [STAThread]
         static void Main()
         {
-            Application.Run(new ParentForm(new InitApplicationCommand1()));
+            Application.Run(new ParentForm(new InitApplicationCommand()));
         }
 
         /// <summary>

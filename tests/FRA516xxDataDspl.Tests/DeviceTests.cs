@@ -136,12 +136,12 @@ namespace FRA516xxDataDspl.Tests
             use(eFraIf.GPIB, 7);
             try
             {
-                using (Form form = new SettingFormFactory1().createConnectionSettingForm(deviceFactory))
+                using (Form form = new SettingFormFactory516xx().createConnectionSettingForm(deviceFactory))
                 {
                     form.Show();
                     form.AcceptButton.PerformClick();
                 }
-                DeviceSetting next = ((DeviceFactory)new InitApplicationCommand1().execute()["deviceFactory"]).Setting;
+                DeviceSetting next = ((DeviceFactory)new InitApplicationCommand().execute()["deviceFactory"]).Setting;
                 Assert.Equal(eFraIf.GPIB, next.fraIf);
                 Assert.Equal(7, next.gpibAddress);
             }

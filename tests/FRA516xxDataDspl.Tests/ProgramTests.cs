@@ -29,7 +29,7 @@ namespace FRA516xxDataDspl.Tests
         {
             string path = TestData.writeDat(true, new double[][] {
                 new double[] { 1000, 2, -45, 4 }, new double[] { 100, 3, -5, 3 } });
-            MeasuredData data = new MeasuredDataFactory1().fromFile(path);
+            MeasuredData data = new MeasuredDataFactory516xx().fromFile(path);
             File.Open(path, FileMode.Open, FileAccess.ReadWrite, FileShare.None).Close();   // closed once read
 
             Assert.Equal(path, data.Filename);
@@ -52,14 +52,14 @@ namespace FRA516xxDataDspl.Tests
         public void OpenCsvReadsWhatFileSaveWrote()
         {
             // raw data whose CH2 level is 0 at 1 kHz: an infinite CH1/CH2 gain, saved as INF
-            MeasuredData data = new MeasuredDataFactory1().fromFile(TestData.writeDat(true, new double[][] {
+            MeasuredData data = new MeasuredDataFactory516xx().fromFile(TestData.writeDat(true, new double[][] {
                 new double[] { 1000, 2, -45, 0 }, new double[] { 100, 2, -5, 4 } }));
             DataPlot plot = new DataPlot(data, TestData.axes(new AxisSetFGdBP(), new MeasuredData[] { data }));
             string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".csv");
             plot.writeToStream(new FileStream(path, FileMode.Create), new AxisSetFGP());
             Assert.Equal("F,G,P", File.ReadAllLines(path)[0]);
 
-            MeasuredData read = new MeasuredDataFactory1().fromFile(path);
+            MeasuredData read = new MeasuredDataFactory516xx().fromFile(path);
             Assert.False(read.Content.IsRawData);
             Assert.Equal(2, read.Content.Count);
             Assert.Equal(double.PositiveInfinity, read.Content[1].Gain);
@@ -86,7 +86,7 @@ namespace FRA516xxDataDspl.Tests
         public void GraphSettingOkGivesAGraphThatGraphFormDraws()
         {
             MeasuredData data = TestData.lowPass(21);
-            GraphSettingFormInterface dialog = ok(new SettingFormFactory1().createGraphSettingForm(data));
+            GraphSettingFormInterface dialog = ok(new SettingFormFactory516xx().createGraphSettingForm(data));
 
             Assert.Equal(new AxisSetFGdBP(), dialog.AxisSet);
             Assert.Same(data, dialog.Data[0]);
@@ -109,7 +109,7 @@ namespace FRA516xxDataDspl.Tests
             MeasuredData nyquist = new MeasuredData(file.Content, new AxisSetAB(), new TraceSetting());
             nyquist.Header = file.Header;
             nyquist.Parameter = file.Parameter;
-            SettingFormFactory1 factory = new SettingFormFactory1();
+            SettingFormFactory516xx factory = new SettingFormFactory516xx();
             GraphSettingFormInterface first = ok(factory.createGraphSettingForm(nyquist));
             Assert.Null(first.AxisSet.Vertical2);
             Assert.Equal(new AxisSetAB(), first.AxisSet);

@@ -25,7 +25,7 @@ namespace FRA516xxDataDspl.Tests
                 double f = 10 * Math.Pow(10, 4.0 * i / (points - 1));
                 data[i] = new double[] { f, 1 / Math.Sqrt(1 + f * f / 1e6), -Math.Atan(f / 1e3) * 180 / Math.PI };
             }
-            return new MeasuredDataFactory1().fromFile(writeDat(false, data));
+            return new MeasuredDataFactory516xx().fromFile(writeDat(false, data));
         }
 
         /// <summary>The axes as the graph setting dialog makes them: AxisSettingPanels with a template applied.</summary>
@@ -58,7 +58,7 @@ namespace FRA516xxDataDspl.Tests
         }
 
         /// <summary>
-        /// A big-endian .dat file in the instrument's layout that ReadDataFromFileCommand1 reads:
+        /// A big-endian .dat file in the instrument's layout that ReadDataFromFileCommand reads:
         /// raw data (frequency, CH1 level, CH1 phase, CH2 level) or operated data (frequency, gain, phase).
         /// </summary>
         public static string writeDat(bool raw, double[][] points)
@@ -108,13 +108,13 @@ namespace FRA516xxDataDspl.Tests
         static void floatValue(BinaryWriter w, double v) { bigEndian(w, BitConverter.GetBytes((float)v)); }
         static void doubleValue(BinaryWriter w, double v) { bigEndian(w, BitConverter.GetBytes(v)); }
 
-        /// <summary>The tables that InitApplicationCommand1 gives ParentForm, kept for the test.</summary>
+        /// <summary>The tables that InitApplicationCommand gives ParentForm, kept for the test.</summary>
         public class Init : Command
         {
             public Hashtable table;
             public Hashtable execute()
             {
-                return table = new InitApplicationCommand1().execute();
+                return table = new InitApplicationCommand().execute();
             }
         }
 

@@ -10,13 +10,13 @@ namespace Graph
     /// <summary>
     /// グラフ設定フォームクラス
     /// </summary>
-    public class GraphSettingForm1 : Form, GraphSettingFormInterface
+    public class GraphSettingForm : Form, GraphSettingFormInterface
     {
         /// <summary>
         /// 新規グラフの設定フォーム
         /// </summary>
         /// <param name="data">測定データ</param>
-        public GraphSettingForm1(MeasuredData data)
+        public GraphSettingForm(MeasuredData data)
             : this(new MeasuredData[] { data }, null,
                    data.DisplaySetting != null ? data.DisplaySetting : new AxisSetFGdBP())
         {
@@ -28,7 +28,7 @@ namespace Graph
         /// <param name="data">測定データ</param>
         /// <param name="setting">グラフ設定。新規グラフではnull</param>
         /// <param name="axisSet">軸設定</param>
-        public GraphSettingForm1(MeasuredData[] data, GraphSetting setting, AxisSet axisSet)
+        public GraphSettingForm(MeasuredData[] data, GraphSetting setting, AxisSet axisSet)
         {
             this.InitializeComponent();
             this.graphSetting = setting;
@@ -407,7 +407,7 @@ namespace Graph
             this.cancelButton.Text = "Cancel";
             this.cancelButton.UseVisualStyleBackColor = true;
             // 
-            // GraphSettingForm1
+            // GraphSettingForm
             // 
             this.AcceptButton = this.okButton;
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 12F);
@@ -422,7 +422,7 @@ namespace Graph
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
             this.MaximizeBox = false;
             this.MinimizeBox = false;
-            this.Name = "GraphSettingForm1";
+            this.Name = "GraphSettingForm";
             this.Text = "Graph setting";
             this.tabControl.ResumeLayout(false);
             this.graphPage.ResumeLayout(false);

@@ -6,7 +6,7 @@ namespace Graph
     /// <summary>
     /// ファクトリ
     /// </summary>
-    public class SettingFormFactory1 : SettingFormFactory
+    public class SettingFormFactory516xx : SettingFormFactory
     {
         /// <summary>
         /// グラフの設定画面インスタンスを生成します。
@@ -15,7 +15,7 @@ namespace Graph
         /// <returns>グラフの設定画面インスタンス</returns>
         public GraphSettingFormInterface createGraphSettingForm(MeasuredData data)
         {
-            return new GraphSettingForm1(data);
+            return new GraphSettingForm(data);
         }
 
         /// <summary>
@@ -27,7 +27,7 @@ namespace Graph
         /// <returns>グラフの設定画面インスタンス</returns>
         public GraphSettingFormInterface createGraphSettingForm(MeasuredData[] data, GraphSetting setting, AxisSet axisSet)
         {
-            return new GraphSettingForm1(data, setting, axisSet);
+            return new GraphSettingForm(data, setting, axisSet);
         }
 
         /// <summary>
@@ -36,7 +36,7 @@ namespace Graph
         /// <returns>接続設定フォームのインスタンス</returns>
         public Form createConnectionSettingForm(DeviceFactory deviceFactory)
         {
-            return new ConnectionSettingForm1(deviceFactory);
+            return new ConnectionSettingForm(deviceFactory);
         }
     }
 }

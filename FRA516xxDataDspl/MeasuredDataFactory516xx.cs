@@ -8,7 +8,7 @@ namespace Graph
     /// <summary>
     /// 測定データのファクトリ
     /// </summary>
-    public class MeasuredDataFactory1 : MeasuredDataFactory
+    public class MeasuredDataFactory516xx : MeasuredDataFactory
     {
         /// <summary>
         /// 装置からの読み込みを進捗表示付きで実行するもの
@@ -41,7 +41,7 @@ namespace Graph
             }
             else
             {
-                Hashtable table = new ReadDataFromFileCommand1(filename).execute();
+                Hashtable table = new ReadDataFromFileCommand(filename).execute();
                 data = new MeasuredData((MeasuredDataHeader)table["header"], (MeasuredDataParameter)table["parameter"],
                     (MeasuredDataContent)table["content"], new TraceSetting());
             }

@@ -9,13 +9,13 @@ namespace Graph
     /// <summary>
     /// 接続設定フォームクラス
     /// </summary>
-    public class ConnectionSettingForm1 : Form
+    public class ConnectionSettingForm : Form
     {
         /// <summary>
         /// 新規接続設定フォーム
         /// </summary>
         /// <param name="deviceFactory">デバイス製造所</param>
-        public ConnectionSettingForm1(DeviceFactory deviceFactory)
+        public ConnectionSettingForm(DeviceFactory deviceFactory)
         {
             this.InitializeComponent();
             gpidAddressValue.KeyPress += new KeyPressEventHandler(gpidAddressValue_KeyPress);
@@ -119,7 +119,7 @@ namespace Graph
         private void InitializeComponent()
         {
             System.ComponentModel.ComponentResourceManager resources =
-                new System.ComponentModel.ComponentResourceManager(typeof(ConnectionSettingForm1));
+                new System.ComponentModel.ComponentResourceManager(typeof(ConnectionSettingForm));
             this.usbButton = new System.Windows.Forms.RadioButton();
             this.gpibButton = new System.Windows.Forms.RadioButton();
             this.serialNoText = new System.Windows.Forms.TextBox();
@@ -432,7 +432,7 @@ namespace Graph
             this.ipAdrText.Size = new System.Drawing.Size(135, 19);
             this.ipAdrText.TabIndex = 16;
             // 
-            // ConnectionSettingForm1
+            // ConnectionSettingForm
             // 
             this.AcceptButton = this.okButton;
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 12F);
@@ -457,7 +457,7 @@ namespace Graph
             this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
             this.MaximizeBox = false;
             this.MinimizeBox = false;
-            this.Name = "ConnectionSettingForm1";
+            this.Name = "ConnectionSettingForm";
             this.Text = "Connection setting";
             this.usbGroupBox.ResumeLayout(false);
             this.usbGroupBox.PerformLayout();

@@ -9,7 +9,7 @@ namespace Graph
     /// <summary>
     /// アプリケーションの初期化コマンド
     /// </summary>
-    public class InitApplicationCommand1 : Command
+    public class InitApplicationCommand : Command
     {
         /// <summary>
         /// 言語設定ファイル名
@@ -23,10 +23,10 @@ namespace Graph
         public Hashtable execute()
         {
             Hashtable table = new Hashtable();
-            table["dataFactory"] = new MeasuredDataFactory1();
+            table["dataFactory"] = new MeasuredDataFactory516xx();
             table["deviceFactory"] = new DeviceFactory516xx(
                 DeviceSetting.fromFile(Application.UserAppDataPath + "\\device.ini"));
-            table["settingFormFactory"] = new SettingFormFactory1();
+            table["settingFormFactory"] = new SettingFormFactory516xx();
             table["languageSetting"] = new ParseConfigFileCommand(
                 Path.Combine(AppDomain.CurrentDomain.BaseDirectory, languageFile)).execute();
             return table;

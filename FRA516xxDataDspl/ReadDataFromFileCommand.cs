@@ -8,11 +8,11 @@ using GraphLib;
 namespace Graph
 {
     // this command read data from file
-    internal class ReadDataFromFileCommand1 : Command
+    internal class ReadDataFromFileCommand : Command
     {
         private string filename;
 
-        public ReadDataFromFileCommand1(string filename)
+        public ReadDataFromFileCommand(string filename)
         {
             this.filename = filename;
         }
