@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 
 using GraphLib;
-using Graph;
 
 namespace Graph
 {
@@ -54,7 +53,7 @@ namespace Graph
             // execute is method to get data from instrument
             public override MeasuredData execute()
             {
-                ((FRA516xx)this.fra).checkLocked();
+                this.fra.checkLocked();
 
                 device.readOutputQueue();
                 string tagNo = "1";
@@ -78,10 +77,10 @@ namespace Graph
             protected override MeasuredDataHeader getHeader()
             {
                 string str = device.ReadString("*IDN?");
-                string[] tmp = str.Split(',');
-                return new MeasuredDataHeader(0, 0, tmp[1],
-                                              tmp[3].Replace("Ver", ""),
-                                              "", tmp[2]);
+                string[] idn = str.Split(',');
+                return new MeasuredDataHeader(0, 0, idn[1],
+                                              idn[3].Replace("Ver", ""),
+                                              "", idn[2]);
             }
 
             // getParameter gets parameter information from instrument
@@ -189,24 +188,24 @@ namespace Graph
                 // 13. get the measured current sense
                 short currentSense = 0;
 
-                // 14. get the afc setting
-                int afcStatus
+                // 14. get the auto integration setting
+                int autoIntegral
                     = device.ReadString(":SENSe:AVERage?").Equals("FIX") ? 0 : 1;
 
-                // 15. get the alc setting
-                int alcStatus
+                // 15. get the slow sweep (AFC) setting
+                int lowSpeedHighDensitySweep
                     = device.ReadString(":SOURce:FREQuency:AFC:STATe?").Equals("0") ? 0 : 1;
 
-                // 16. get dut connect type
-                int connectType
+                // 16. get the amplitude compression (ALC) setting
+                int amplitudeCompression
                     = device.ReadString(":SOURce:VOLTage:ALC?").Equals("0") ? 0 : 1;
 
                 // 17. get the slopecompensation setting
                 int slopeCompensation = 0;
                 try
                 {
-                    string _device = device.ReadString("*IDN?");
-                    if (_device.Split(',')[1] == "FRA51615")
+                    string idn = device.ReadString("*IDN?");
+                    if (idn.Split(',')[1] == "FRA51615")
                     {
                         slopeCompensation =
                             int.Parse(device.ReadString(":SENSe:CORRection:SLOPe:STATe?"));
@@ -233,7 +232,7 @@ namespace Graph
                                                  spacingValue, sweepResolution,
                                                  intergralType, delayTypeSTT, delayType,
                                                  gainPhaseMeasurement, currentSense,
-                                                 afcStatus, alcStatus, connectType,
+                                                 autoIntegral, lowSpeedHighDensitySweep, amplitudeCompression,
                                                  slopeCompensation, ch1RangeV, ch2RangeV,
                                                  biasTrimStatus);
             }
@@ -269,7 +268,7 @@ namespace Graph
                     int dnum = (end - (j * 100) >= 100) ? 100 : end - (j * 100);
                     string[] measureResult
                         = device.ReadString(String.
-                        Format(":DATA? MEAS,{0},{1}", (j * (100)), dnum)).Split(new char[] { ',' });
+                        Format(":DATA? MEAS,{0},{1}", j * 100, dnum)).Split(new char[] { ',' });
 
                     for (int i = 0; i < dnum; i++)
                     {
@@ -291,7 +290,7 @@ namespace Graph
                     int dnum = (end - (j * 100) >= 100) ? 100 : (end - (j * 100));
                     string[] measureResult
                         = device.ReadString(String.
-                        Format(":DATA? MEAS,{0},{1}", (j * (100)), dnum)).Split(new char[] { ',' });
+                        Format(":DATA? MEAS,{0},{1}", j * 100, dnum)).Split(new char[] { ',' });
                     for (int i = 0; i < dnum; i++)
                     {
                         ch2Amplitude[j * 100 + i]
@@ -310,7 +309,7 @@ namespace Graph
                     int dnum = (end - (j * 100) >= 100) ? 100 : (end - (j * 100));
                     string[] measureResult
                         = device.ReadString(
-                          String.Format(":DATA? MEAS,{0},{1}", (j * (100)), dnum)).Split(new char[] { ',' });
+                          String.Format(":DATA? MEAS,{0},{1}", j * 100, dnum)).Split(new char[] { ',' });
                     for (int i = 0; i < dnum; i++)
                     {
                         ch1Phase[j * 100 + i]
@@ -352,26 +351,26 @@ namespace Graph
 
             public override FRABase.Status execute()
             {
-                ((FRA516xx)this.fra).checkLocked();
+                this.fra.checkLocked();
                 try
                 {
                     // 1. get frequency range
                     notify("Reading parameters 1 of 4", 0.000f);
                     fra.readOutputQueue();
                     fra.sendString("*CLS");
-                    double tmp = double.
+                    double startF = double.
                                  Parse(fra.readString(":SOURce:FREQuency:STARt?"));
-                    double terminalFrequency = double.
+                    double stopF = double.
                         Parse(fra.readString(":SOURce:FREQuency:STOP?"));
 
-                    double startFrequency = Math.Max(tmp, terminalFrequency);
-                    double stopFrequency = Math.Min(tmp, terminalFrequency);
+                    double startFrequency = Math.Max(startF, stopF);
+                    double stopFrequency = Math.Min(startF, stopF);
 
                     // 2. get resolition
                     notify("Reading parameters 2 of 4", 1.0f / 6.0f);
-                    string tmp2 = fra.readString(":SOURce:SWEep:SPACing?");
+                    string spacing = fra.readString(":SOURce:SWEep:SPACing?");
                     int resolutionType = 0;
-                    if (tmp2.Trim(new char[] { ' ', '\r', '\n' }).Equals("LOG"))
+                    if (spacing.Trim(new char[] { ' ', '\r', '\n' }).Equals("LOG"))
                         resolutionType = 1;
 
                     int resolution = int.Parse(fra.readString(":SOURce:SWEep:POINts?"));
@@ -384,11 +383,11 @@ namespace Graph
 
                     // 4. get output setting
                     notify("Reading parameters 4 of 4", 3.0f / 6.0f);
-                    string tmp1 = fra.readString(":OUTPut?");
+                    string output = fra.readString(":OUTPut?");
                     int frontOutput = 0;
-                    if (tmp1.StartsWith("ON"))
+                    if (output.StartsWith("ON"))
                         frontOutput = 2;
-                    else if (tmp1.StartsWith("AC"))
+                    else if (output.StartsWith("AC"))
                         frontOutput = 1;
 
                     // 5. check whether sweeping now

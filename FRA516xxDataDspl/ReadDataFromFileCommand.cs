@@ -24,14 +24,14 @@ namespace Graph
             int size = reader.ReadLong();
             int sizeOfParameter = reader.ReadLong();
 
-            byte[] tmp = reader.ReadBytes(16);
-            string model = Encoding.ASCII.GetString(tmp, 0, tmp.Length).Split('\0')[0];
+            byte[] bytes = reader.ReadBytes(16);
+            string model = Encoding.ASCII.GetString(bytes, 0, bytes.Length).Split('\0')[0];
 
-            tmp = reader.ReadBytes(8);
-            string lastId = Encoding.ASCII.GetString(tmp, 0, tmp.Length).Split('\0')[0];
+            bytes = reader.ReadBytes(8);
+            string lastId = Encoding.ASCII.GetString(bytes, 0, bytes.Length).Split('\0')[0];
 
-            tmp = reader.ReadBytes(8);
-            string firmwareVersion = Encoding.ASCII.GetString(tmp, 0, tmp.Length).Split('\0')[0];
+            bytes = reader.ReadBytes(8);
+            string firmwareVersion = Encoding.ASCII.GetString(bytes, 0, bytes.Length).Split('\0')[0];
 
             string hardwareVersion = "*******";
 
@@ -87,26 +87,26 @@ namespace Graph
             MeasuredDataParameter.IntegralType integralType
                 = ReadIntegralType(reader);
 
-            MeasuredDataParameter.DelayType _delayType
+            MeasuredDataParameter.DelayType startDelayType
                 = ReadDelayType(reader);
             MeasuredDataParameter.DelayType delayType = null;
-            if (_delayType.GetType().Equals(typeof(MeasuredDataParameter.DelayTypeCycle)))
+            if (startDelayType.GetType().Equals(typeof(MeasuredDataParameter.DelayTypeCycle)))
             {
                 delayType = new MeasuredDataParameter.DelayTypeCycle
-                (((MeasuredDataParameter.DelayTypeCycle)_delayType).DelayCycle);
+                (((MeasuredDataParameter.DelayTypeCycle)startDelayType).DelayCycle);
             }
             else
             {
                 delayType = new MeasuredDataParameter.DelayTypeSecond
-                (((MeasuredDataParameter.DelayTypeSecond)_delayType).DelayTime);
+                (((MeasuredDataParameter.DelayTypeSecond)startDelayType).DelayTime);
             }
 
             short gainPhaseMeasurement = reader.ReadShort();
             short currentSense = reader.ReadShort();
 
-            int afcStatus = reader.ReadLong();
-            int alcStatus = reader.ReadLong();
-            int connectType = reader.ReadLong();
+            int autoIntegral = reader.ReadLong();
+            int lowSpeedHighDensitySweep = reader.ReadLong();
+            int amplitudeCompression = reader.ReadLong();
 
             int slopeCompStatus = 0;
             double ch1RangeV = 0.0;
@@ -117,9 +117,9 @@ namespace Graph
                                              comment, excitationLevel, dcBies, sweepType,
                                              startFrequency, stopFrequency,
                                              sweepResolutionType, sweepResolution,
-                                             integralType, _delayType, delayType,
+                                             integralType, startDelayType, delayType,
                                              gainPhaseMeasurement, currentSense,
-                                             afcStatus, alcStatus, connectType,
+                                             autoIntegral, lowSpeedHighDensitySweep, amplitudeCompression,
                                              slopeCompStatus, ch1RangeV, ch2RangeV,
                                              biasTrimStatus);
         }
@@ -239,11 +239,11 @@ namespace Graph
                 MeasuredDataParameter parameter = ReadDataParameter(reader);
                 MeasuredDataContent content
                     = ReadDataContent(parameter.DataType == 0, parameter.DataNum, reader);
-                Hashtable tmp = new Hashtable();
-                tmp["header"] = header;
-                tmp["parameter"] = parameter;
-                tmp["content"] = content;
-                return tmp;
+                Hashtable table = new Hashtable();
+                table["header"] = header;
+                table["parameter"] = parameter;
+                table["content"] = content;
+                return table;
             }
         }
     }

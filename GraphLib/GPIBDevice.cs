@@ -91,7 +91,7 @@ namespace GraphLib
 				Thread.Sleep(10);
 				status = this.langInt.ibrd( this.device, bytes, bytes.Length );
 				result.Write( bytes, 0, this.langInt.ibcntl );
-			} while( ( status & 8192 ) == 0 && ( status & 32768 ) == 0 );
+			} while( ( status & this.gpibConstants.END ) == 0 && ( status & this.gpibConstants.ERR ) == 0 );
 			result.Position = 0;
 			return result;
 		}
@@ -112,12 +112,11 @@ namespace GraphLib
 		public override void readOutputQueue()
 		{
 			byte[] trash = new byte[1000];
-			NationalInstruments.NI4882.GpibConstants temp = new NationalInstruments.NI4882.GpibConstants();
-			langInt.ibtmo( device, temp.T1s );
+			langInt.ibtmo( device, gpibConstants.T1s );
 			do{
 				langInt.ibrd( device, trash, 1000 );
-			}while( ( this.langInt.ibsta & 32768 ) == 0 );
-			langInt.ibtmo( device, temp.T10s );
+			}while( ( this.langInt.ibsta & gpibConstants.ERR ) == 0 );
+			langInt.ibtmo( device, gpibConstants.T10s );
 		}
 
 		public override void Close()

@@ -46,7 +46,7 @@ namespace GraphLib
                 if (resourceName.StartsWith("ASRL") || resourceName.StartsWith("TCPIP"))
                     Thread.Sleep(seqDataCommandIntervalTime);
 
-            } while ((int)message.LastStatus == 0x40006);
+            } while (message.LastStatus == 0x40006);
             return builder.ToString().Replace("\r", "").Replace("\n", "");
         }
 
@@ -143,11 +143,7 @@ namespace GraphLib
 
         public static VisaDevice Open(string resourceName, string model, eDelimiter delimiter)
         {
-            ResourceManager resourceManager = new ResourceManager();
-            AccessMode accessMode = AccessMode.NO_LOCK;
-            int openTimeout = 0;
-            string optionString = "";
-            IMessage message = (IMessage)((IResourceManager3)resourceManager).Open(resourceName, accessMode, openTimeout, optionString);
+            IMessage message = (IMessage)((IResourceManager3)new ResourceManager()).Open(resourceName, AccessMode.NO_LOCK, 0, "");
             VisaDevice visaDevice = new VisaDevice(message, resourceName, model, delimiter);
             visaDevice.Clear();
             visaDevice.SetTimeout(3000);
