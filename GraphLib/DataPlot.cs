@@ -164,8 +164,7 @@ namespace GraphLib
         /// <returns></returns>
         public PointF[] TransformedPoints(int ch, int index)
         {
-            PointF[] _transformed = transformed[index];
-            return _transformed;
+            return transformed[index];
         }
 
         /// <summary>

@@ -78,20 +78,20 @@ namespace GraphLib
         public static String ConstructOtherParamsString(GraphSetting.ShowSetting showSetting, MeasuredData data)
         {
             //今回の表示用文字列を初期化
-            String params_today = "";
+            String otherParams = "";
 
 
             //振動子の振幅
             if (showSetting.OscAmplitude)
             {
-                params_today = params_today + String.Format("OSC amplitude = {0}Vpeak  ", data.Parameter.OscAmplitude);
+                otherParams = otherParams + String.Format("OSC amplitude = {0}Vpeak  ", data.Parameter.OscAmplitude);
             }
 
 
             //DCバイアス
             if (showSetting.OscDcBias)
             {
-                params_today = params_today + String.Format("OSC DC bias = {0}V  ", data.Parameter.OscDcBias);
+                otherParams = otherParams + String.Format("OSC DC bias = {0}V  ", data.Parameter.OscDcBias);
             }
 
 
@@ -99,50 +99,50 @@ namespace GraphLib
             if (showSetting.OscWave)
             {
                 String[] waves = { "SIN", "SQR", "TRI" };
-                params_today = params_today + String.Format("OSC waveform: {0}  ", waves[(int)data.Parameter.OscWave]);
+                otherParams = otherParams + String.Format("OSC waveform: {0}  ", waves[(int)data.Parameter.OscWave]);
             }
 
 
             //掃引の最小周波数
             if (showSetting.SweepMinFrequency)
             {
-                params_today = params_today + String.Format("Sweep minimum frequency = {0}Hz  ", data.Parameter.SweepMinFrequency);
+                otherParams = otherParams + String.Format("Sweep minimum frequency = {0}Hz  ", data.Parameter.SweepMinFrequency);
             }
 
 
             //掃引の最大周波数
             if (showSetting.SweepMaxFrequency)
             {
-                params_today = params_today + String.Format("Sweep maximum frequency = {0}Hz  ", data.Parameter.SweepMaxFrequency);
+                otherParams = otherParams + String.Format("Sweep maximum frequency = {0}Hz  ", data.Parameter.SweepMaxFrequency);
             }
 
 
             //掃引の周波数分解能
             if (showSetting.SweepResolution)
             {
-                params_today = params_today + String.Format("Sweep resolution = {0}  ", data.Parameter.Sweep);
+                otherParams = otherParams + String.Format("Sweep resolution = {0}  ", data.Parameter.Sweep);
             }
 
 
             //積分の周期数
             if (showSetting.IntegrationPeriod)
             {
-                params_today = params_today + String.Format("Integration period = {0}  ", data.Parameter.Integration);
+                otherParams = otherParams + String.Format("Integration period = {0}  ", data.Parameter.Integration);
             }
 
 
             //遅延時間
             if (showSetting.DelayTime)
             {
-                params_today = params_today + String.Format("Start delay time = {0}  ", data.Parameter.StartDelay);
-                params_today = params_today + String.Format("Delay time = {0}  ", data.Parameter.Delay);
+                otherParams = otherParams + String.Format("Start delay time = {0}  ", data.Parameter.StartDelay);
+                otherParams = otherParams + String.Format("Delay time = {0}  ", data.Parameter.Delay);
             }
 
 
             //高調波解析の次数
             if (showSetting.HarmonicOrder)
             {
-                params_today = params_today + String.Format("Order of harmonic analysis = {0}  ", data.Parameter.HarmonicOrder);
+                otherParams = otherParams + String.Format("Order of harmonic analysis = {0}  ", data.Parameter.HarmonicOrder);
             }
 
 
@@ -162,58 +162,58 @@ namespace GraphLib
                         MeasureMode = "OSC&CH2";
                         break;
                 }
-                params_today = params_today + String.Format("Measure mode: {0}  ", MeasureMode);
+                otherParams = otherParams + String.Format("Measure mode: {0}  ", MeasureMode);
             }
 
 
             //自動積分設定
             if (showSetting.AutoIntegration)
             {
-                params_today = params_today + String.Format("Auto integration: {0}  ", (data.Parameter.AutoIntegration == MeasuredDataParameter.SwitchMode.ON ? "ON" : "OFF"));
+                otherParams = otherParams + String.Format("Auto integration: {0}  ", (data.Parameter.AutoIntegration == MeasuredDataParameter.SwitchMode.ON ? "ON" : "OFF"));
             }
 
 
             //振幅圧縮
             if (showSetting.AmplitudeCompression)
             {
-                params_today = params_today + String.Format("Amplitude compression: {0}  ", (data.Parameter.AmplitudeCompression == MeasuredDataParameter.SwitchMode.ON ? "ON" : "OFF"));
+                otherParams = otherParams + String.Format("Amplitude compression: {0}  ", (data.Parameter.AmplitudeCompression == MeasuredDataParameter.SwitchMode.ON ? "ON" : "OFF"));
             }
 
             //スロースイープ
             if (showSetting.SlowSweep)
             {
-                params_today = params_today + String.Format("Slow sweep: {0}  ", (data.Parameter.SlowSweep == MeasuredDataParameter.SwitchMode.ON ? "ON" : "OFF"));
+                otherParams = otherParams + String.Format("Slow sweep: {0}  ", (data.Parameter.SlowSweep == MeasuredDataParameter.SwitchMode.ON ? "ON" : "OFF"));
             }
 
 
             //電圧の傾き補正
             if (showSetting.VoltSlopCorr)
             {
-                params_today = params_today + String.Format("Voltage slope correction: {0}  ", (data.Parameter.VoltageSlopeCorrection == MeasuredDataParameter.SwitchMode.ON ? "ON" : "OFF"));
+                otherParams = otherParams + String.Format("Voltage slope correction: {0}  ", (data.Parameter.VoltageSlopeCorrection == MeasuredDataParameter.SwitchMode.ON ? "ON" : "OFF"));
             }
 
 
             //CH1のレンジ
             if (showSetting.Ch1Range)
             {
-                params_today = params_today + String.Format("CH1 range: {0}  ", (data.Parameter.Ch1Range == 0 ? "AUTO" : data.Parameter.Ch1Range.ToString() + "V"));
+                otherParams = otherParams + String.Format("CH1 range: {0}  ", (data.Parameter.Ch1Range == 0 ? "AUTO" : data.Parameter.Ch1Range.ToString() + "V"));
             }
 
 
             //CH2のレンジ
             if (showSetting.Ch2Range)
             {
-                params_today = params_today + String.Format("CH2 range: {0}  ", (data.Parameter.Ch2Range == 0 ? "AUTO" : data.Parameter.Ch2Range.ToString() + "V"));
+                otherParams = otherParams + String.Format("CH2 range: {0}  ", (data.Parameter.Ch2Range == 0 ? "AUTO" : data.Parameter.Ch2Range.ToString() + "V"));
             }
 
 
             //DCバイアスの出力ポート
             if (showSetting.BiasOutputConnector)
             {
-                params_today = params_today + String.Format("DC bias output: {0}", (data.Parameter.BiasOutputConnector == MeasuredDataParameter.BiasOutputConnectorMode.OSC ? "OSC" : "REAR"));
+                otherParams = otherParams + String.Format("DC bias output: {0}", (data.Parameter.BiasOutputConnector == MeasuredDataParameter.BiasOutputConnectorMode.OSC ? "OSC" : "REAR"));
             }
 
-            return params_today;
+            return otherParams;
 
         }
         
@@ -256,17 +256,17 @@ namespace GraphLib
                 if (showSetting.Date)
                 {
                     string value = String.Format("Time when data generated: {0}", data.Parameter.getDataTime());
-                    SizeF tmp = graphics.MeasureString(value, g.DateFont.Font);
-                    dateHeight = tmp.Height;
+                    SizeF textSize = graphics.MeasureString(value, g.DateFont.Font);
+                    dateHeight = textSize.Height;
                 }
                 if (showSetting.FileName)
                 {
-                    SizeF tmp = graphics.MeasureString(activeData.Name, g.FileNameFont.Font);
-                    fileNameHeight = tmp.Height;
+                    SizeF textSize = graphics.MeasureString(activeData.Name, g.FileNameFont.Font);
+                    fileNameHeight = textSize.Height;
                 }
-                float hoge = Math.Max(dateHeight, fileNameHeight);
-                rect.Y += hoge;
-                rect.Height -= hoge;
+                float dateLineHeight = Math.Max(dateHeight, fileNameHeight);
+                rect.Y += dateLineHeight;
+                rect.Height -= dateLineHeight;
             }
 
             //データ用タイトル描画
@@ -278,9 +278,9 @@ namespace GraphLib
                     format.LineAlignment = StringAlignment.Near;
                     string value = String.Format("Title of data: {0}", data.Parameter.DataTitle);
                     graphics.DrawString(value, g.DataTitleFont.Font, brush, rect, format);
-                    SizeF tmp = graphics.MeasureString(value, g.DataTitleFont.Font);
-                    rect.Y += tmp.Height;
-                    rect.Height -= tmp.Height;
+                    SizeF textSize = graphics.MeasureString(value, g.DataTitleFont.Font);
+                    rect.Y += textSize.Height;
+                    rect.Height -= textSize.Height;
                 }
             }
 
@@ -293,18 +293,18 @@ namespace GraphLib
                     rect.Y = whole.Y + titleHeight;
                     rect.Height = whole.Height - titleHeight;
                 }
-                RectangleF tmp = new RectangleF(whole.X, whole.Y, whole.Width, whole.Height - rect.Height);
-                if (tmp.Height != 0)
+                RectangleF titleRect = new RectangleF(whole.X, whole.Y, whole.Width, whole.Height - rect.Height);
+                if (titleRect.Height != 0)
                 {
                     format.Alignment = StringAlignment.Center;
                     format.LineAlignment = StringAlignment.Center;
-                    graphics.DrawString(g.Title, g.TitleFont.Font, brush, tmp, format);
+                    graphics.DrawString(g.Title, g.TitleFont.Font, brush, titleRect, format);
                 }
                 else
                 {
                     format.Alignment = StringAlignment.Center;
                     format.LineAlignment = StringAlignment.Near;
-                    graphics.DrawString(g.Title, g.TitleFont.Font, brush, tmp, format);
+                    graphics.DrawString(g.Title, g.TitleFont.Font, brush, titleRect, format);
                 }
             }
 
@@ -312,12 +312,12 @@ namespace GraphLib
             //add777アプリ用追加文字列描画
             if(g.OtherFont != null){
                 using(Brush brush = new SolidBrush(g.OtherFont.Color)){
-                    String params_today = ConstructOtherParamsString(showSetting, data);
+                    String otherParams = ConstructOtherParamsString(showSetting, data);
                     format.Alignment = StringAlignment.Near;
                     format.LineAlignment = StringAlignment.Far;
-                    graphics.DrawString(params_today, g.OtherFont.Font, brush, rect, format);
+                    graphics.DrawString(otherParams, g.OtherFont.Font, brush, rect, format);
                     
-                    SizeF otherSize = graphics.MeasureString(params_today, g.OtherFont.Font , (int)rect.Width, format);
+                    SizeF otherSize = graphics.MeasureString(otherParams, g.OtherFont.Font , (int)rect.Width, format);
                     rect.Height -= otherSize.Height;
 
                     //product名，バージョンを表示する
@@ -644,21 +644,21 @@ namespace GraphLib
                 {
                     //文字列の構成
                     string value = String.Format("Time when data generated: {0}", activeData.MeasuredData.Parameter.getDataTime());
-                    SizeF tmp = graphics.MeasureString(value, graphSetting.DateFont.Font);
-                    dateHeight = tmp.Height;
+                    SizeF textSize = graphics.MeasureString(value, graphSetting.DateFont.Font);
+                    dateHeight = textSize.Height;
                 }
                 if (showSetting.FileName)
                 {
-                    SizeF tmp = graphics.MeasureString(activeData.Name, graphSetting.FileNameFont.Font);
-                    fileNameHeight = tmp.Height;
+                    SizeF textSize = graphics.MeasureString(activeData.Name, graphSetting.FileNameFont.Font);
+                    fileNameHeight = textSize.Height;
                 }
                 height += Math.Max(dateHeight, fileNameHeight);
             }
             if (activeData != null && showSetting.DataTitle)
             {
                 string dataTitle = String.Format("Title of data : {0}", activeData.MeasuredData.Parameter.DataTitle);
-                SizeF tmp = graphics.MeasureString(dataTitle, graphSetting.DataTitleFont.Font);
-                height += tmp.Height;
+                SizeF textSize = graphics.MeasureString(dataTitle, graphSetting.DataTitleFont.Font);
+                height += textSize.Height;
             }
             float titleHeight = graphics.MeasureString(graphSetting.Title, graphSetting.TitleFont.Font).Height;
             if (titleHeight > height - Utility.millimeterToPixel(graphics, graphSetting.Height))
@@ -671,19 +671,19 @@ namespace GraphLib
 
                 
                 //文字列の長さを調べるために，パラメータで表示するべき文字列を今回分とバージョン分構成する
-                String params_today = ConstructOtherParamsString(showSetting, activeData.MeasuredData);
+                String otherParams = ConstructOtherParamsString(showSetting, activeData.MeasuredData);
 
                 StringFormat format = new StringFormat();
                 format.Alignment = StringAlignment.Near;
                 format.LineAlignment = StringAlignment.Far;
                 //今回分
-                SizeF tmp = graphics.MeasureString(params_today, graphSetting.OtherFont.Font, (int)width, format);
-                height += tmp.Height;
+                SizeF textSize = graphics.MeasureString(otherParams, graphSetting.OtherFont.Font, (int)width, format);
+                height += textSize.Height;
 
                 //バージョン分
                 String firstLine = String.Format("product name: {0}  version: {1}",activeData.MeasuredData.Header.ProductName,activeData.MeasuredData.Header.FormatVersion);
-                tmp = graphics.MeasureString(firstLine, graphSetting.OtherFont.Font);
-                height += tmp.Height;
+                textSize = graphics.MeasureString(firstLine, graphSetting.OtherFont.Font);
+                height += textSize.Height;
 
             }
 

@@ -14,8 +14,7 @@ namespace GraphLib
         /// <returns>スケール演算した値</returns>
         public override double getValue(double value)
         {
-            double tmp = 20 * Math.Log10(value);
-            return tmp;
+            return 20 * Math.Log10(value);
         }
 
         /// <summary>

@@ -68,10 +68,10 @@ namespace GraphLib
         /// <returns>引数で与えられた最大値と最小値から算出したstep。NaNかもしれない。</returns>
         public override double calcDefaultStep(double max, double min)
         {
-            double tmp = max - min;
-            double tmp2 = Math.Pow(10, Utility.truncate(Math.Log10(tmp)));
-            double step = (int)(tmp / tmp2) * tmp2 / 10;
-            int count = (int)(tmp / step);
+            double range = max - min;
+            double magnitude = Math.Pow(10, Utility.truncate(Math.Log10(range)));
+            double step = (int)(range / magnitude) * magnitude / 10;
+            int count = (int)(range / step);
 
             if (count > 15)
                 step *= 2;

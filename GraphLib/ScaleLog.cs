@@ -59,53 +59,52 @@ namespace GraphLib
         /// <param name="min">最小値</param>
         public override void onRangeChanged(double max, double min)
         {
-            double tmp = (max - min);
-            int count = (int)tmp + 1;
+            int count = (int)(max - min) + 1;
             min = Math.Pow(10, (int)min);
-            List<double> tmpStep = new List<double>();
+            List<double> steps = new List<double>();
             for (int i = 0; i < count; i++)
             {
-                double tmp2 = min * Math.Pow(10, i);
-                tmpStep.Add(tmp2);
-                tmpStep.Add(tmp2 * 2);
-                tmpStep.Add(tmp2 * 5);
+                double decade = min * Math.Pow(10, i);
+                steps.Add(decade);
+                steps.Add(decade * 2);
+                steps.Add(decade * 5);
 
                 if (i == count - 1)
                 {
-                    tmpStep.Add(tmp2 * 10);
+                    steps.Add(decade * 10);
                 }
             }
-            if (tmpStep.Count > 20)
+            if (steps.Count > 20)
             {
-                tmpStep.Clear();
+                steps.Clear();
                 for (int i = 0; i < count; i++)
                 {
-                    double tmp2 = min * Math.Pow(10, i);
-                    tmpStep.Add(tmp2);
-                    tmpStep.Add(tmp2 * 3);
+                    double decade = min * Math.Pow(10, i);
+                    steps.Add(decade);
+                    steps.Add(decade * 3);
 
                     if (i == count - 1)
                     {
-                        tmpStep.Add(tmp2 * 10);
+                        steps.Add(decade * 10);
                     }
                 }
 
-                if (tmpStep.Count > 20)
+                if (steps.Count > 20)
                 {
-                    tmpStep.Clear();
+                    steps.Clear();
                     for (int i = 0; i < count; i++)
                     {
-                        double tmp2 = min * Math.Pow(10, i);
-                        tmpStep.Add(tmp2);
+                        double decade = min * Math.Pow(10, i);
+                        steps.Add(decade);
 
                         if (i == count - 1)
                         {
-                            tmpStep.Add(tmp2 * 10);
+                            steps.Add(decade * 10);
                         }
                     }
                 }
             }
-            this.points = tmpStep.ToArray();
+            this.points = steps.ToArray();
         }
 
         public override double DefaultMin
