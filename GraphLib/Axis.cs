@@ -186,7 +186,7 @@ namespace GraphLib
         /// その他の描画設定
         /// </summary>
         private AxisSetting setting;
-        private DataOperator o;
+        private DataOperator dataOperator;
 
         /// <summary>
         /// コンストラクタ
@@ -195,7 +195,7 @@ namespace GraphLib
         /// <param name="scale"></param>
         public Axis(DataType dataType, Scale scale)
         {
-            this.o = new DataOperator(dataType, scale);
+            this.dataOperator = new DataOperator(dataType, scale);
             this.axisType = AxisType.Horizon;
             this.dataType = dataType;
             this.measuredData = null;
@@ -226,7 +226,7 @@ namespace GraphLib
             this.maxRange = maxRange;
             this.minRange = minRange;
 
-            this.o = new DataOperator(dataType, scale);
+            this.dataOperator = new DataOperator(dataType, scale);
         }
 
 
@@ -260,7 +260,7 @@ namespace GraphLib
         /// <returns>描画領域の大きさを1とした割合</returns> 
         public double scaleData(Data data)
         {
-            return o.normalize(data);
+            return dataOperator.normalize(data);
         }
 
         /// <summary>
@@ -270,7 +270,7 @@ namespace GraphLib
         /// <returns></returns>
         public double getDisplayedValue(Data data)
         {
-            return o.getValue(data);
+            return dataOperator.getValue(data);
         }
 
         /// <summary>
@@ -289,7 +289,7 @@ namespace GraphLib
         /// <returns></returns>
         public double getDefaultMinRange()
         {
-            double defaultMinRange = o.getMin(measuredData);
+            double defaultMinRange = dataOperator.getMin(measuredData);
             if (Double.IsNaN(defaultMinRange)) defaultMinRange = scale.DefaultMin;
 
             return defaultMinRange;
@@ -301,7 +301,7 @@ namespace GraphLib
         /// <returns></returns>
         public double getDefaultMaxRange()
         {
-            double defaultMaxRange = o.getMax(measuredData);
+            double defaultMaxRange = dataOperator.getMax(measuredData);
             if (Double.IsNaN(defaultMaxRange)) defaultMaxRange = scale.DefaultMax;
 
             return defaultMaxRange;
@@ -314,7 +314,7 @@ namespace GraphLib
         /// <returns></returns>
         public bool isAcceptable(MeasuredData measuredData)
         {
-            return this.o.isAcceptable(measuredData);
+            return this.dataOperator.isAcceptable(measuredData);
         }
 
         /// <summary>

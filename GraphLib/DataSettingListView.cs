@@ -113,7 +113,7 @@ namespace GraphLib
                 // 色(その1)  
                 Label lbl1 = new Label();
                 lbl1.BackColor = ts.Color1;
-                lbl1.Click += new EventHandler(label1_Click);
+                lbl1.Click += new EventHandler(colorLabel1_Click);
                 this.Controls.Add(lbl1);
                 this.colorLabelList1.Add(lbl1);
 
@@ -128,7 +128,7 @@ namespace GraphLib
                 // 色(その2)  
                 Label lbl2 = new Label();
                 lbl2.BackColor = ts.Color2;
-                lbl2.Click += new EventHandler(label2_Click);
+                lbl2.Click += new EventHandler(colorLabel2_Click);
                 this.Controls.Add(lbl2);
                 this.colorLabelList2.Add(lbl2);
 
@@ -205,7 +205,7 @@ namespace GraphLib
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void label1_Click(object sender, EventArgs e)
+        private void colorLabel1_Click(object sender, EventArgs e)
         {
             Label lbl = (Label)sender;
             lbl.BackColor = Utility.ColorSelectDialog(lbl.BackColor);
@@ -216,7 +216,7 @@ namespace GraphLib
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void label2_Click(object sender, EventArgs e)
+        private void colorLabel2_Click(object sender, EventArgs e)
         {
             Label lbl = (Label)sender;
             lbl.BackColor = Utility.ColorSelectDialog(lbl.BackColor);

@@ -26,7 +26,7 @@ namespace GraphLib
 		protected System.Windows.Forms.MenuItem fileSaveMenu;
 		protected System.Windows.Forms.MenuItem filePrintMenu;
 		protected System.Windows.Forms.MenuItem menuItem13;
-		protected System.Windows.Forms.MenuItem menuItem14;
+		protected System.Windows.Forms.MenuItem fileExitMenu;
 		protected System.Windows.Forms.MenuItem fileDeviceOpenMenu;
 		protected System.Windows.Forms.MenuItem deviceRemoteMenu;
 		#endregion
@@ -128,7 +128,7 @@ namespace GraphLib
 			this.menuItem13 = new System.Windows.Forms.MenuItem();
 			this.fileCopyToClipBoardMenu = new System.Windows.Forms.MenuItem();
 			this.menuItem2 = new System.Windows.Forms.MenuItem();
-			this.menuItem14 = new System.Windows.Forms.MenuItem();
+			this.fileExitMenu = new System.Windows.Forms.MenuItem();
 			this.deviceMenu = new System.Windows.Forms.MenuItem();
 			this.deviceRemoteMenu = new System.Windows.Forms.MenuItem();
 			this.deviceConnectionMenu = new System.Windows.Forms.MenuItem();
@@ -178,7 +178,7 @@ namespace GraphLib
             this.menuItem13,
             this.fileCopyToClipBoardMenu,
             this.menuItem2,
-            this.menuItem14});
+            this.fileExitMenu});
 			this.fileMenu.Text = "file";
 			// 
 			// fileOpenMenu
@@ -246,11 +246,11 @@ namespace GraphLib
 			this.menuItem2.Index = 10;
 			this.menuItem2.Text = "-";
 			// 
-			// menuItem14
+			// fileExitMenu
 			// 
-			this.menuItem14.Index = 11;
-			this.menuItem14.Text = "file_exit";
-			this.menuItem14.Click += new System.EventHandler(this.menuItem14_Click);
+			this.fileExitMenu.Index = 11;
+			this.fileExitMenu.Text = "file_exit";
+			this.fileExitMenu.Click += new System.EventHandler(this.fileExitMenu_Click);
 			// 
 			// deviceMenu
 			// 
@@ -531,7 +531,7 @@ namespace GraphLib
 			}
 		}
 
-		private void menuItem14_Click(object sender, System.EventArgs e)
+		private void fileExitMenu_Click(object sender, System.EventArgs e)
 		{
 			this.Close();
 		}
