@@ -31,7 +31,7 @@ namespace GraphLib
             this.series = series;
         }
 
-        #region ƒʃC
+        #region Cursor メンバ
 
         public void draw(Graphics g, RectangleF rect) 
         {

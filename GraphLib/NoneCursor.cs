@@ -11,7 +11,7 @@ namespace GraphLib
             this.point = new PointF(float.NaN, float.NaN);
         }
 
-        #region ƒʃC
+        #region Cursor メンバ
 
         public void draw(Graphics g, RectangleF rect)
         {
