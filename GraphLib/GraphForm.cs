@@ -605,15 +605,15 @@ namespace GraphLib
         {
             if (dataPlots.Length > 0)
             {
-                DataPlot last = dataPlots[0];
+                DataPlot next = dataPlots[0];
                 for (int i = 0; i < dataPlots.Length - 1; i++)
                 {
                     if (Object.ReferenceEquals(this.activeData, dataPlots[i]))
                     {
-                        last = dataPlots[i + 1];
+                        next = dataPlots[i + 1];
                     }
                 }
-                ActiveData = last;
+                ActiveData = next;
                 this.Invalidate(true);
             }
         }
