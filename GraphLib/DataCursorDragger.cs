@@ -21,6 +21,7 @@ namespace GraphLib
             this.channel = channel;
             this.series = series;
             this.delta = dataCursor.Count / 50;
+            if (this.delta == 0) this.delta = 1;
         }
 
         public void moveTo(PointF location)

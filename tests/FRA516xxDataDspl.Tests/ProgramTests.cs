@@ -173,6 +173,12 @@ namespace FRA516xxDataDspl.Tests
                 Assert.Same(data[1], graph.ActiveData.MeasuredData);
                 graph.PreProcessMessage(ref right);
                 Assert.Equal("31.623Hz", find<StatusStrip>(graph).Items[0].Text);
+
+                // a press away from the cursor moves it to the point nearest the mouse, on fewer than 50 points too
+                painted = false;
+                pump(() => painted);
+                graph.ReLocateDataCursor(Point.Round(((DataCursor)graph.GetCurrentCursor()).getNextPoint(0, 0, 4)));
+                Assert.Equal(5, ((DataCursor)graph.GetCurrentCursor()).Index);
             }
         }
 
