@@ -490,11 +490,11 @@ namespace Graph
 
         private void productComboBox_SelectedIndexChanged(object sender, EventArgs e)
         {
-            if (this.productComboBox.SelectedText.Equals(""))
+            if (this.productComboBox.Text.Equals(""))
             {
                 return;
             }
-            if (productComboBox.SelectedText.Equals("FRA51602") || productComboBox.SelectedText.Equals("FRA51615"))
+            if (productComboBox.Text.Equals("FRA51602") || productComboBox.Text.Equals("FRA51615"))
             {
                 usbButton.Enabled = true;
                 gpibButton.Enabled = true;
@@ -502,7 +502,7 @@ namespace Graph
                 lanButton.Enabled = true;
 
             }
-            else if (productComboBox.SelectedText.Equals("FRA5097") || productComboBox.SelectedText.Equals("FRA5087"))
+            else if (productComboBox.Text.Equals("FRA5097") || productComboBox.Text.Equals("FRA5087"))
             {
                 usbButton.Enabled = true;
                 gpibButton.Enabled = true;

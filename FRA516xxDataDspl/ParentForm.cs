@@ -52,8 +52,10 @@ namespace Graph
                         status = executeProgrssiveCommand(new FRA516xx.GetStatusCommand516xx(fraDevice));
                         using (controller = fraDevice.getController())
                         {
-                            RemoteControlForm remoteForm = new RemoteControlForm(controller, status);
-                            remoteForm.ShowDialog(this);
+                            using (RemoteControlForm remoteForm = new RemoteControlForm(controller, status))
+                            {
+                                remoteForm.ShowDialog(this);
+                            }
                         }
                     }
                 }
@@ -64,8 +66,10 @@ namespace Graph
                         status = executeProgrssiveCommand(new FRA5097.GetStatusCommand5097(fraDevice));
                         using (controller = fraDevice.getController())
                         {
-                            RemoteControlForm remoteForm = new RemoteControlForm(controller, status);
-                            remoteForm.ShowDialog(this);
+                            using (RemoteControlForm remoteForm = new RemoteControlForm(controller, status))
+                            {
+                                remoteForm.ShowDialog(this);
+                            }
                         }
                     }
                 }

@@ -58,12 +58,12 @@ namespace Graph
                                              timeStampHour, timeStampMinute);
 
             byte[] buffer = reader.ReadBytes(64);
-            int count = 0;
+            int count = buffer.Length;
             for (int i = 0; i < buffer.Length; i++)
             {
                 if (buffer[i] == '\0')
                 {
-                    count = i + 1;
+                    count = i;
                     break;
                 }
             }

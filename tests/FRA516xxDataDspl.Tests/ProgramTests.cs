@@ -41,7 +41,7 @@ namespace FRA516xxDataDspl.Tests
             Assert.Equal(-45, data.Content[1].Phase, 6);
             Assert.Equal("FRA51602", data.Header.ProductName);
             Assert.Equal("Ver1.00", data.Header.FormatVersion);
-            Assert.StartsWith("low pass", data.Parameter.DataTitle);
+            Assert.Equal("low pass", data.Parameter.DataTitle);
             Assert.Equal("2026.12.10,09:05", data.Parameter.getDataTime());
             Assert.Equal("2Log steps/sweep", data.Parameter.Sweep.ToString());
             Assert.Equal("10cycle", data.Parameter.Integration.ToString());
