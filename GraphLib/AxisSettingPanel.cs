@@ -802,6 +802,11 @@ namespace GraphLib {
 					marginLow = (float)marginRightBottom.Value;
 				}
 				string format = formatText.Text;
+				try {
+					(123.456789).ToString(format);
+				} catch {
+					format = "0.###";
+				}
 				FontSetting captionFont = new FontSetting(captionFontText.Font, captionFontText.ForeColor);
 				FontSetting scaleFont = new FontSetting(scaleFontText.Font, scaleFontText.ForeColor);
 				AxisSetting axisSetting = new AxisSetting(useDefaultCaption, plotWidth, plotColor, gridWidth, gridColor, showGridCheckBox.Checked,
@@ -984,7 +989,11 @@ namespace GraphLib {
 		}
 
 		private void formatText_TextChanged(object sender, EventArgs e) {
-			formatExampleLabel.Text = (123.456789).ToString(formatText.Text);
+			try {
+				formatExampleLabel.Text = (123.456789).ToString(formatText.Text);
+			} catch {
+				formatExampleLabel.Text = "";
+			}
 		}
 
 		private Axis.AxisType axisType;

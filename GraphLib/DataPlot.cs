@@ -99,7 +99,11 @@ namespace GraphLib
                 transformMatrix.Scale(width, height);
                 points[index].CopyTo(transformed[index], 0);
                 transformMatrix.TransformPoints(transformed[index]);
-                g.DrawLines(pen, transformed[index]);
+                if (transformed[index].Length > 1)
+                {
+                    g.DrawLines(pen, transformed[index]);
+                }
+                transformMatrix.Dispose();
             }
         }
 

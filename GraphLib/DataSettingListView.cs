@@ -97,6 +97,10 @@ namespace GraphLib
             this.widthTextList1 = new List<TextBox>();
             this.colorLabelList2 = new List<Label>();
             this.widthTextList2 = new List<TextBox>();
+            while (this.Controls.Count > 0)
+            {
+                this.Controls[0].Dispose();
+            }
             this.Controls.Clear();
 
             foreach (MeasuredDataListViewItem lvi in Items)

@@ -95,17 +95,22 @@ namespace GraphLib
             else if (this.rs232BaudRate == eRs232BaudRate.B230400)
                 baudRate = "230400";
 
-            sw.WriteLine("{0}\t{1}", "Model", model);
-            sw.WriteLine("{0}\t{1}", "Interface", opIf);
-            sw.WriteLine("{0}\t{1}", "Delimiter", delim);
-            sw.WriteLine("{0}\t{1}", "USBSerialNo", usbSerialNo);
-            sw.WriteLine("{0}\t{1}", "GPIBAddress", gpibAddress);
-            sw.WriteLine("{0}\t{1}", "COMPort", rs232ComPort);
-            sw.WriteLine("{0}\t{1}", "Handshake", handshake);
-            sw.WriteLine("{0}\t{1}", "BaudRate", baudRate);
-            sw.WriteLine("{0}\t{1}", "IPAdr", lanIpAdr);
-
-            sw.Close();
+            try
+            {
+                sw.WriteLine("{0}\t{1}", "Model", model);
+                sw.WriteLine("{0}\t{1}", "Interface", opIf);
+                sw.WriteLine("{0}\t{1}", "Delimiter", delim);
+                sw.WriteLine("{0}\t{1}", "USBSerialNo", usbSerialNo);
+                sw.WriteLine("{0}\t{1}", "GPIBAddress", gpibAddress);
+                sw.WriteLine("{0}\t{1}", "COMPort", rs232ComPort);
+                sw.WriteLine("{0}\t{1}", "Handshake", handshake);
+                sw.WriteLine("{0}\t{1}", "BaudRate", baudRate);
+                sw.WriteLine("{0}\t{1}", "IPAdr", lanIpAdr);
+            }
+            finally
+            {
+                sw.Close();
+            }
         }
 
 

@@ -331,6 +331,7 @@ namespace GraphLib
 
                 }
             }
+            format.Dispose();
         }
 
         /// <summary>
@@ -372,6 +373,7 @@ namespace GraphLib
                     text = String.Format("{0} [{1}]", text, unit);
                 }
                 graphics.DrawString(text, axis.CaptionFont.Font, brush, rect, format);
+                format.Dispose();
             }
         }
 
@@ -480,6 +482,8 @@ namespace GraphLib
                     }
                 }
             }
+            penLine.Dispose();
+            penGrid.Dispose();
         }
 
         /// <summary>
@@ -684,6 +688,7 @@ namespace GraphLib
                 String firstLine = String.Format("product name: {0}  version: {1}",activeData.MeasuredData.Header.ProductName,activeData.MeasuredData.Header.FormatVersion);
                 textSize = graphics.MeasureString(firstLine, graphSetting.OtherFont.Font);
                 height += textSize.Height;
+                format.Dispose();
 
             }
 

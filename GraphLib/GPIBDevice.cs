@@ -160,11 +160,14 @@ namespace GraphLib
 				disableEosMode 
 				);
 			if( ( langInt.ibsta & gpibConstants.ERR ) != 0 ){
+				langInt.Dispose();
 				throw new Exception( "Unable to open board." );
 			}
 
 			langInt.ibclr( device );
 			if( ( langInt.ibsta & gpibConstants.ERR ) != 0 ){
+				langInt.ibonl( device, 0 );
+				langInt.Dispose();
 				throw new Exception( "Unable to clear device." );
 			}
 

@@ -61,7 +61,7 @@ namespace GraphLib
 
         public override bool PreProcessMessage(ref Message msg)
         {
-            if (msg.Msg == 0x0100) //WM_KEYDOWN
+            if (msg.Msg == 0x0100 && activeData != null) //WM_KEYDOWN
             {
                 if ((((int)msg.LParam) & 0x40000000) == 0)
                 {
@@ -232,7 +232,7 @@ namespace GraphLib
                     min = length;
                 }
             }
-            if (!Object.ReferenceEquals(this.activeData, ap))
+            if (ap != null && !Object.ReferenceEquals(this.activeData, ap))
             {
                 ActiveData = ap;
                 this.Invalidate(true);
@@ -312,9 +312,9 @@ namespace GraphLib
             // Title of graph
             float titleHeight = g.MeasureString(this.graphSetting.Title, 
                 this.graphSetting.TitleFont.Font).Height;
-            if (titleHeight > height - graphSetting.Height)
+            if (titleHeight > height - Utility.millimeterToPixel(g, this.graphSetting.Height))
             {
-                height = graphSetting.Height + titleHeight;
+                height = Utility.millimeterToPixel(g, this.graphSetting.Height) + titleHeight;
             }
 
             // Other params and another productVersion
@@ -325,6 +325,7 @@ namespace GraphLib
                 format.Alignment = StringAlignment.Near;
                 format.LineAlignment = StringAlignment.Far;
                 SizeF sz4 = g.MeasureString(otherParamsStr, graphSetting.OtherFont.Font, (int)width, format);
+                format.Dispose();
                 height += sz4.Height;
 
 
@@ -439,7 +440,7 @@ namespace GraphLib
                         nearestLength = length;
                     }
                 }
-                if (!Object.ReferenceEquals(this.activeData, nearestPlot))
+                if (nearestPlot != null && !Object.ReferenceEquals(this.activeData, nearestPlot))
                 {
                     ActiveData = nearestPlot;
                 }

@@ -479,6 +479,7 @@ namespace GraphLib
 					}
 				}
 			}
+			((IDisposable)graphSettingForm).Dispose();
 		}
 		private void open( GraphForm target, MeasuredData measuredData )
 		{

@@ -19,9 +19,10 @@ namespace GraphLib
 
 		public Hashtable execute()
 		{
+			FileStream fs = null;
 			try
 			{
-				FileStream fs = File.Open(filename, FileMode.Open, FileAccess.Read);
+				fs = File.Open(filename, FileMode.Open, FileAccess.Read);
 				StreamReader reader = new StreamReader(fs);
 				Hashtable table = new Hashtable();
 				String line;
@@ -41,6 +42,13 @@ namespace GraphLib
 			{
 				Console.WriteLine(e.StackTrace);
 				return null;
+			}
+			finally
+			{
+				if(fs != null)
+				{
+					fs.Close();
+				}
 			}
 		}
 	}

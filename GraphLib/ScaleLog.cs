@@ -59,8 +59,8 @@ namespace GraphLib
         /// <param name="min">最小値</param>
         public override void onRangeChanged(double max, double min)
         {
-            int count = (int)(max - min) + 1;
-            min = Math.Pow(10, (int)min);
+            int count = (int)(Math.Floor(max) - Math.Floor(min)) + 1;
+            min = Math.Pow(10, Math.Floor(min));
             List<double> steps = new List<double>();
             for (int i = 0; i < count; i++)
             {

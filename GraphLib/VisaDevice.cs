@@ -145,8 +145,16 @@ namespace GraphLib
         {
             IMessage message = (IMessage)((IResourceManager3)new ResourceManager()).Open(resourceName, AccessMode.NO_LOCK, 0, "");
             VisaDevice visaDevice = new VisaDevice(message, resourceName, model, delimiter);
-            visaDevice.Clear();
-            visaDevice.SetTimeout(3000);
+            try
+            {
+                visaDevice.Clear();
+                visaDevice.SetTimeout(3000);
+            }
+            catch
+            {
+                visaDevice.Close();
+                throw;
+            }
             return visaDevice;
         }
 

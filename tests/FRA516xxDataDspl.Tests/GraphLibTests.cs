@@ -86,6 +86,9 @@ namespace FRA516xxDataDspl.Tests
 
             scale.setRange(1e9, 1);
             Assert.Equal(11, ticks(scale).Length);
+
+            scale.setRange(3, 0.5);      // below 1: the ticks start in the decade under the range
+            Assert.Equal(new double[] { 0.1, 0.2, 0.5, 1, 2, 5, 10 }, ticks(scale));
         }
 
         [Fact]
@@ -159,6 +162,11 @@ namespace FRA516xxDataDspl.Tests
             Assert.Equal("-2m", Utility.formatValueWithPrefix("0.###", -0.002));
             Assert.Equal("0", Utility.formatValueWithPrefix("0.###", 0));
             Assert.Equal(-2.0, Utility.truncate(-1.5));
+
+            // a format that a number can't take, typed in the axis setting: the axis keeps the default
+            AxisSettingPanel panel = new AxisSettingPanel(Axis.AxisType.Horizon, new MeasuredData[0]);
+            panel.Controls.Find("formatText", true)[0].Text = "D";
+            Assert.Equal("1.5k", panel.Axis.formatValue(1500));
         }
     }
 }

@@ -86,7 +86,12 @@ namespace FRA516xxDataDspl.Tests
         public void GraphSettingOkGivesAGraphThatGraphFormDraws()
         {
             MeasuredData data = TestData.lowPass(21);
-            GraphSettingFormInterface dialog = ok(new SettingFormFactory516xx().createGraphSettingForm(data));
+            GraphSettingFormInterface dialog = new SettingFormFactory516xx().createGraphSettingForm(data);
+            DataSettingListView list = find<DataSettingListView>((Form)dialog);
+            Control row = list.Controls[0];
+            list.UpdateControl();
+            Assert.True(row.IsDisposed);
+            ok(dialog);
 
             Assert.Equal(new AxisSetFGdBP(), dialog.AxisSet);
             Assert.Same(data, dialog.Data[0]);
@@ -99,6 +104,15 @@ namespace FRA516xxDataDspl.Tests
                     Assert.True(TestData.count(bitmap, data.TraceSetting.Color1) > 50);
                     Assert.True(TestData.count(bitmap, data.TraceSetting.Color2) > 50);
                 }
+
+                // a title taller than the lines beside it gets room of its own
+                Control panel = find<DoubleBufferedPanel.DoubleBufferedPanel>(graph);
+                int height = panel.Height;
+                GraphSetting s = dialog.GraphSetting;
+                graph.GraphSetting = new GraphSetting("title", s.Color, s.Width, s.Height, s.FileNameFont, s.DataTitleFont, s.DateFont,
+                    new FontSetting(new Font(FontFamily.GenericSansSerif, 40), Color.Black), s.OtherFont, s.getShowSetting(), s.IsUnitGain);
+                graph.getBitmap().Dispose();
+                Assert.True(panel.Height > height + 20);
             }
         }
 
@@ -179,6 +193,15 @@ namespace FRA516xxDataDspl.Tests
                 pump(() => painted);
                 graph.ReLocateDataCursor(Point.Round(((DataCursor)graph.GetCurrentCursor()).getNextPoint(0, 0, 4)));
                 Assert.Equal(5, ((DataCursor)graph.GetCurrentCursor()).Index);
+
+                // a press when no trace shows its data cursor keeps the active trace
+                foreach (MeasuredData d in data)
+                    d.TraceSetting.ShowDataCursor = false;
+                graph.ReLocateDataCursor(new Point(10, 10));
+                Assert.Same(data[1], graph.ActiveData.MeasuredData);
+
+                graph.ActiveData = null;     // none of the data could be plotted
+                graph.PreProcessMessage(ref right);
             }
         }
 
@@ -199,6 +222,12 @@ namespace FRA516xxDataDspl.Tests
                 graph.ActiveData = null;
                 Assert.True(graph.draw(g, null, true).Width > 100);
             }
+
+            // a single measured point: no line to draw, the rest of the graph is drawn
+            MeasuredData[] one = { new MeasuredDataFactory516xx().fromFile(TestData.writeDat(false, new double[][] { new double[] { 1000, 0.5, -45 } })) };
+            using (GraphForm graph = new GraphForm(one, TestData.setting(), TestData.axes(new AxisSetFGdBP(), one), CursorMode.None))
+            using (Bitmap page = new Bitmap(1200, 900))
+                Assert.True(graph.draw(Graphics.FromImage(page), null, true).Width > 100);
         }
 
         [Fact]
