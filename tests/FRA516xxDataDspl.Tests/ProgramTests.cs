@@ -87,7 +87,7 @@ namespace FRA516xxDataDspl.Tests
         {
             MeasuredData data = TestData.lowPass(21);
             GraphSettingFormInterface dialog = new SettingFormFactory516xx().createGraphSettingForm(data);
-            DataSettingListView list = find<DataSettingListView>((Form)dialog);
+            DataSettingListView list = find<DataSettingListView>((Form)dialog);   // a refresh releases the old rows
             Control row = list.Controls[0];
             list.UpdateControl();
             Assert.True(row.IsDisposed);
@@ -227,7 +227,8 @@ namespace FRA516xxDataDspl.Tests
             MeasuredData[] one = { new MeasuredDataFactory516xx().fromFile(TestData.writeDat(false, new double[][] { new double[] { 1000, 0.5, -45 } })) };
             using (GraphForm graph = new GraphForm(one, TestData.setting(), TestData.axes(new AxisSetFGdBP(), one), CursorMode.None))
             using (Bitmap page = new Bitmap(1200, 900))
-                Assert.True(graph.draw(Graphics.FromImage(page), null, true).Width > 100);
+            using (Graphics g = Graphics.FromImage(page))
+                Assert.True(graph.draw(g, null, true).Width > 100);
         }
 
         [Fact]
